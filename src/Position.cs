@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Xml;
+using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.Safety
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using DRAVEVIO.Robotics.Math;
 
 namespace DRAVEVIO.Robotics.Safety
 {
