@@ -650,9 +650,9 @@ namespace DRAVEVIO.Robotics.Safety
 								// Only the first Description element is kept; later ones are
 								// ignored.
 								if (Description == null) {
-									// ReadElementContentAsString moves the reader past the end of
-									// the element, so the loop continues with the next sibling.
-									Description = SafetyConfiguration.CleanUpText(subReader.ReadElementContentAsString());
+									// ReadString leaves the reader on the end tag, so the loop's
+									// next Read moves on to the next sibling.
+									Description = SafetyConfiguration.CleanUpText(subReader.ReadString());
 								}
 								break;
 
@@ -800,7 +800,7 @@ namespace DRAVEVIO.Robotics.Safety
 
 							case "Description":
 								if (Description == null) {
-									Description = SafetyConfiguration.CleanUpText(subReader.ReadElementContentAsString());
+									Description = SafetyConfiguration.CleanUpText(subReader.ReadString());
 								}
 								break;
 
@@ -1065,7 +1065,7 @@ namespace DRAVEVIO.Robotics.Safety
 
 							case "Description":
 								if (Description == null) {
-									Description = SafetyConfiguration.CleanUpText(subReader.ReadElementContentAsString());
+									Description = SafetyConfiguration.CleanUpText(subReader.ReadString());
 								}
 								break;
 
@@ -1174,8 +1174,7 @@ namespace DRAVEVIO.Robotics.Safety
 				SignalName = ReadAttributeValue(reader, "signalName");
 			}
 			catch (Exception exc) {
-				// The exception context names StatusFunction, not PhysicalInput.
-				Dcl.ExceptionHelp.ReThrowException(this, "StatusFunction", exc);
+				Dcl.ExceptionHelp.ReThrowException(this, "PhysicalInput", exc);
 			}
 		}
 		#endregion // Public methods
