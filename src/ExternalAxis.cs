@@ -148,8 +148,8 @@ namespace DRAVEVIO.Robotics.Safety
 
         /// <summary>
         /// Follows MOC SINGLE &lt;Name&gt;.use_joint to the joint, then JOINT &lt;joint&gt;.use_arm
-        /// to the arm, and reads the upper and lower bounds of that arm. If any step is empty,
-        /// JointBoundaries stays unset.
+        /// to the arm, and reads the upper and lower bounds of that arm. If any step is empty, or
+        /// the axis has no Joint child, JointBoundaries stays unset.
         /// </summary>
         private void ReadJointBoundaries()
         {
@@ -160,7 +160,7 @@ namespace DRAVEVIO.Robotics.Safety
                 string moc = consDom.Read(new string[]{"MOC", "SINGLE", Name,"use_joint"});
                 string arm = consDom.Read(new string[] { "MOC", "JOINT", moc, "use_arm" });
 
-                if (!String.IsNullOrEmpty(moc))
+                if (!String.IsNullOrEmpty(moc) && Joint != null)
                 {
                     string positiveLimit = consDom.Read(new string[] { "MOC", "ARM", arm, "upper_joint_bound" });
                     string negativeLimit = consDom.Read(new string[] { "MOC", "ARM", arm, "lower_joint_bound" });

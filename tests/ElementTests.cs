@@ -101,8 +101,9 @@ namespace DRAVEVIO.Robotics.Safety.Tests
                 "<Transmission transmJoint='1'/><Transmission transmJoint='1.5' rotatingMove='true'/>" +
                 "<MeasurementChannel node='2' link='1' boardPosition='7' minSquareXYSum='0.1' maxSquareXYSum='2'/>" +
                 "<BrakeRampSupervision delay='100' decel='2.5' startSpeedOffset='0.1' deactivate='true'/></Joint>" +
-                "<Joint jointId='8'/></ExternalAxis>",
-                "MOC/SINGLE/M7/use_joint=J7", "MOC/JOINT/J7/use_arm=A7", "MOC/ARM/A7/upper_joint_bound=5", "MOC/ARM/A7/lower_joint_bound=-1").ExternalAxis[0];
+                "<Joint jointId='8'/></ExternalAxis><ExternalAxis name='M8'/>",
+                "MOC/SINGLE/M7/use_joint=J7", "MOC/JOINT/J7/use_arm=A7", "MOC/ARM/A7/upper_joint_bound=5", "MOC/ARM/A7/lower_joint_bound=-1",
+                "MOC/SINGLE/M8/use_joint=J7").ExternalAxis[0];
 
             Assert.Equal("M7", axis.Name);
             Assert.Equal(ExternalAxis.AxisType.FreeRot, axis.Type);
