@@ -156,23 +156,23 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// List of safety stop objects.
 		/// </summary>
-		private List<StopFunction> trp_stopFunctions;
+		private List<StopFunction> _stopFunctions;
 
 		/// <summary>
 		/// List of safety drive module objects.
 		/// </summary>
-		private List<DriveModule> trp_driveModules;
+		private List<DriveModule> _driveModules;
 
 		/// <summary>
 		/// Identifies the controller type used.
 		/// </summary>
-		private SafetyCtrlType trp_type;
+		private SafetyCtrlType _type;
 
 		/// <summary>
 		/// This stays null until a SafetyCfg element with a version attribute is found. If the file
 		/// has no SafetyCfg element, it remains null and no exception is raised.
 		/// </summary>
-		private string trp_configVersion;
+		private string _configVersion;
 		#endregion
 
 
@@ -183,8 +183,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<StopFunction> StopFunctions
 		{
-			get { return trp_stopFunctions; }
-			private set { trp_stopFunctions = value; }
+			get { return _stopFunctions; }
+			private set { _stopFunctions = value; }
 		}
 
 		/// <summary>
@@ -192,8 +192,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<DriveModule> DriveModules
 		{
-			get { return trp_driveModules; }
-			private set { trp_driveModules = value; }
+			get { return _driveModules; }
+			private set { _driveModules = value; }
 		}
 
 		/// <summary>
@@ -201,8 +201,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public SafetyCtrlType Type
 		{
-			get { return trp_type; }
-			private set { trp_type = value; }
+			get { return _type; }
+			private set { _type = value; }
 		}
 
 		/// <summary>
@@ -210,8 +210,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string ConfigVersion
 		{
-			get { return trp_configVersion; }
-			private set { trp_configVersion = value; }
+			get { return _configVersion; }
+			private set { _configVersion = value; }
 		}
 		#endregion
 
@@ -371,12 +371,12 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The joint Id value of the referenced joint.
 		/// </summary>
-		private int trp_id;
+		private int _id;
 
 		/// <summary>
 		/// The ID value of the safe range.
 		/// </summary>
-		private int trp_safeRangeId;
+		private int _safeRangeId;
 		#endregion
 
 
@@ -386,8 +386,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int Id
 		{
-			get { return trp_id; }
-			private set { trp_id = value; }
+			get { return _id; }
+			private set { _id = value; }
 		}
 		
 		/// <summary>
@@ -395,8 +395,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int SafeRangeId
 		{
-			get { return trp_safeRangeId; }
-			private set { trp_safeRangeId = value; }
+			get { return _safeRangeId; }
+			private set { _safeRangeId = value; }
 		}
 		#endregion
 
@@ -439,12 +439,12 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The ID value of the tool.
 		/// </summary>
-		private int trp_id;
+		private int _id;
 
 		/// <summary>
 		/// The ID value of the safe zone.
 		/// </summary>
-		private int trp_safeZoneId;
+		private int _safeZoneId;
 		#endregion
 
 
@@ -454,8 +454,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int Id
 		{
-			get { return trp_id; }
-			private set { trp_id = value; }
+			get { return _id; }
+			private set { _id = value; }
 		}
 		
 		/// <summary>
@@ -463,8 +463,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int SafeZoneId
 		{
-			get { return trp_safeZoneId; }
-			private set { trp_safeZoneId = value; }
+			get { return _safeZoneId; }
+			private set { _safeZoneId = value; }
 		}
 		#endregion
 
@@ -508,38 +508,38 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The name of the safe zone.
 		/// </summary>
-		private string trp_name;
+		private string _name;
 
 		/// <summary>
 		/// The ID value of the safe zone.
 		/// </summary>
-		private int trp_id;
+		private int _id;
 
 		/// <summary>
 		/// The bottom plane (interpolation surface) distance (in millimeters).
 		/// </summary>
-		private double trp_bottom;
+		private double _bottom;
 
 		/// <summary>
 		/// The top plane (interpolation surface) distance (in millimeters).
 		/// </summary>
-		private double trp_top;
+		private double _top;
 
 		/// <summary>
 		/// If there are multiple safe zones active at the same time, define
 		/// which speed limit priority they have.
 		/// </summary>
-		private string trp_speedLimitPriority;
+		private string _speedLimitPriority;
 
 		/// <summary>
 		/// The corner points of the zone polygon, in millimeters and in file order.
 		/// </summary>
-		private List<Position2D> trp_points;
+		private List<Position2D> _points;
 
 		/// <summary>
 		/// Optional, additional (human readable) description.
 		/// </summary>
-		private string trp_description;
+		private string _description;
 		#endregion
 
 
@@ -549,8 +549,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string Name
 		{
-			get { return trp_name; }
-			private set { trp_name = value; }
+			get { return _name; }
+			private set { _name = value; }
 		}
 
 		/// <summary>
@@ -558,8 +558,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int Id
 		{
-			get { return trp_id; }
-			private set { trp_id = value; }
+			get { return _id; }
+			private set { _id = value; }
 		}
 
 		/// <summary>
@@ -567,8 +567,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double Bottom
 		{
-			get { return trp_bottom; }
-			private set { trp_bottom = value; }
+			get { return _bottom; }
+			private set { _bottom = value; }
 		}
 
 		/// <summary>
@@ -576,8 +576,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double Top
 		{
-			get { return trp_top; }
-			private set { trp_top = value; }
+			get { return _top; }
+			private set { _top = value; }
 		}
 
 		/// <summary>
@@ -585,8 +585,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string SpeedLimitPriority
 		{
-			get { return trp_speedLimitPriority; }
-			private set { trp_speedLimitPriority = value; }
+			get { return _speedLimitPriority; }
+			private set { _speedLimitPriority = value; }
 		}
 
 		/// <summary>
@@ -594,8 +594,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<Position2D> Points
 		{
-			get { return trp_points; }
-			private set { trp_points = value; }
+			get { return _points; }
+			private set { _points = value; }
 		}
 
 		/// <summary>
@@ -603,8 +603,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string Description
 		{
-			get { return trp_description; }
-			private set { trp_description = value; }
+			get { return _description; }
+			private set { _description = value; }
 		}
 		#endregion
 
@@ -686,22 +686,22 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The name of the safe range.
 		/// </summary>
-		private string trp_name;
+		private string _name;
 
 		/// <summary>
 		/// The ID value of the safe range.
 		/// </summary>
-		private int trp_id;
+		private int _id;
 
 		/// <summary>
 		/// The axis limits in file order. The capacity of 9 is a starting size, not a maximum.
 		/// </summary>
-		private List<AxisLimit> trp_axisLimits;
+		private List<AxisLimit> _axisLimits;
 
 		/// <summary>
 		/// Optional additional description element.
 		/// </summary>
-		private string trp_description;
+		private string _description;
 		#endregion
 
 
@@ -711,8 +711,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string Name
 		{
-			get { return trp_name; }
-			private set { trp_name = value; }
+			get { return _name; }
+			private set { _name = value; }
 		}
 
 		/// <summary>
@@ -720,8 +720,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int Id
 		{
-			get { return trp_id; }
-			private set { trp_id = value; }
+			get { return _id; }
+			private set { _id = value; }
 		}
 
 		/// <summary>
@@ -729,8 +729,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<AxisLimit> AxisLimits
 		{
-			get { return trp_axisLimits; }
-			private set { trp_axisLimits = value; }
+			get { return _axisLimits; }
+			private set { _axisLimits = value; }
 		}
 
 		/// <summary>
@@ -738,8 +738,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string Description
 		{
-			get { return trp_description; }
-			private set { trp_description = value; }
+			get { return _description; }
+			private set { _description = value; }
 		}
 		#endregion
 
@@ -837,48 +837,48 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The name of the tool.
 		/// </summary>
-		private string trp_name;
+		private string _name;
 
 		/// <summary>
 		/// The ID value of the tool.
 		/// </summary>
-		private int trp_id;
+		private int _id;
 
 		/// <summary>
 		/// The name of the activation signal.
 		/// </summary>
-		private string trp_activationSignalName;
+		private string _activationSignalName;
 
 		/// <summary>
 		/// The name of the tool's active status  signal
 		/// </summary>
-		private StatusFunction trp_statusFunction;
+		private StatusFunction _statusFunction;
 
 		/// <summary>
 		/// The center point of the tool.
 		/// </summary>
-		private Position trp_position;
+		private Position _position;
 
 		/// <summary>
 		/// The tool orientation.
 		/// </summary>
-		private ToolOrientation trp_orientation;
+		private ToolOrientation _orientation;
 
 		/// <summary>
 		/// The tool geometry. Each tool may have 1-4 geometry elements.
 		/// Allowed types are Sphere, Lozenge and Capsule.
 		/// </summary>
-		private List<IGeometry> trp_geometries;
+		private List<IGeometry> _geometries;
 
 		/// <summary>
 		/// The speed supervision points in file order.
 		/// </summary>
-		private List<Position> trp_speedSupervisionPoints;
+		private List<Position> _speedSupervisionPoints;
 
 		/// <summary>
 		/// Optional additional description element.
 		/// </summary>
-		private string trp_description;
+		private string _description;
 		#endregion
 
 
@@ -888,8 +888,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string Name
 		{
-			get { return trp_name; }
-			private set { trp_name = value; }
+			get { return _name; }
+			private set { _name = value; }
 		}
 
 		/// <summary>
@@ -897,8 +897,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int Id
 		{
-			get { return trp_id; }
-			private set { trp_id = value; }
+			get { return _id; }
+			private set { _id = value; }
 		}
 
 		/// <summary>
@@ -906,8 +906,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string ActivationSignal
 		{
-			get { return trp_activationSignalName;  }
-			private set { trp_activationSignalName = value;  }
+			get { return _activationSignalName;  }
+			private set { _activationSignalName = value;  }
 		}
 
 		/// <summary>
@@ -915,8 +915,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public StatusFunction StatusFunction
 		{
-			get { return trp_statusFunction; }
-			private set { trp_statusFunction = value; }
+			get { return _statusFunction; }
+			private set { _statusFunction = value; }
 		}
 
 		/// <summary>
@@ -924,8 +924,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public Position CenterPoint
 		{
-			get { return trp_position; }
-			private set { trp_position = value; }
+			get { return _position; }
+			private set { _position = value; }
 		}
 
 		/// <summary>
@@ -933,8 +933,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public ToolOrientation Orientation
 		{
-			get { return trp_orientation; }
-			private set { trp_orientation = value; }
+			get { return _orientation; }
+			private set { _orientation = value; }
 		}
 
 		/// <summary>
@@ -971,8 +971,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<IGeometry> Geometries
 		{
-			get { return trp_geometries; }
-			private set { trp_geometries = value; }
+			get { return _geometries; }
+			private set { _geometries = value; }
 		}
 
 		/// <summary>
@@ -980,8 +980,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<Position> SpeedSupervisionPoints
 		{
-			get { return trp_speedSupervisionPoints; }
-			private set { trp_speedSupervisionPoints = value; }
+			get { return _speedSupervisionPoints; }
+			private set { _speedSupervisionPoints = value; }
 		}
 
 		/// <summary>
@@ -989,8 +989,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string Description
 		{
-			get { return trp_description; }
-			private set { trp_description = value; }
+			get { return _description; }
+			private set { _description = value; }
 		}
 		#endregion
 
@@ -1107,7 +1107,7 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The name of the status function signal.
 		/// </summary>
-		private string trp_name;
+		private string _name;
 		#endregion
 
 		#region Public properties
@@ -1116,8 +1116,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string SignalName
 		{
-			get { return trp_name;  }
-			private set { trp_name = value;  }
+			get { return _name;  }
+			private set { _name = value;  }
 		}
 		#endregion
 
@@ -1149,7 +1149,7 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The name of the physical input signal.
 		/// </summary>
-		private string trp_name;
+		private string _name;
 		#endregion
 
 		#region Public properties
@@ -1158,8 +1158,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string SignalName
 		{
-			get { return trp_name; }
-			private set { trp_name = value; }
+			get { return _name; }
+			private set { _name = value; }
 		}
 		#endregion
 
@@ -1190,8 +1190,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// The joint index and its target position for synchronization. Both are read without unit
 		/// conversion.
 		/// </summary>
-		private int trp_jointId;
-		private double trp_position;
+		private int _jointId;
+		private double _position;
 
 		#region Public properties
 		/// <summary>
@@ -1199,8 +1199,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int JointId
 		{
-			get { return trp_jointId; }
-			private set { trp_jointId = value; }
+			get { return _jointId; }
+			private set { _jointId = value; }
 		}
 
 		/// <summary>
@@ -1208,8 +1208,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double Position
 		{
-			get { return trp_position; }
-			private set { trp_position = value; }
+			get { return _position; }
+			private set { _position = value; }
 		}
 		#endregion
 
@@ -1254,9 +1254,9 @@ namespace DRAVEVIO.Robotics.Safety
 		/// These are null when the matching attribute is missing or empty, because null is the
 		/// default passed to the reader.
 		/// </summary>
-		private string trp_syncSignalName;
-		private string trp_syncStatusName;
-		private List<SyncPosition> trp_syncPositions;
+		private string _syncSignalName;
+		private string _syncStatusName;
+		private List<SyncPosition> _syncPositions;
 		#endregion
 
 
@@ -1266,8 +1266,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string SyncSignalName
 		{
-			get { return trp_syncSignalName; }
-			private set { trp_syncSignalName = value;  }
+			get { return _syncSignalName; }
+			private set { _syncSignalName = value;  }
 		}
 
 		/// <summary>
@@ -1275,8 +1275,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public string SyncStatusName
 		{
-			get { return trp_syncStatusName; }
-			private set { trp_syncStatusName = value; }
+			get { return _syncStatusName; }
+			private set { _syncStatusName = value; }
 		}
 
 		/// <summary>
@@ -1294,8 +1294,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<SyncPosition> SyncPositions
 		{
-			get { return trp_syncPositions; }
-			private set { trp_syncPositions = value;  }
+			get { return _syncPositions; }
+			private set { _syncPositions = value;  }
 		}
 		#endregion
 
@@ -1373,8 +1373,8 @@ namespace DRAVEVIO.Robotics.Safety
 			/// <summary>
 			/// A joint defaults to id 0 and not enabled.
 			/// </summary>
-			private int trp_jointId = 0;
-			private bool trp_enabled = false;
+			private int _jointId = 0;
+			private bool _enabled = false;
 
 
 			/// <summary>
@@ -1382,8 +1382,8 @@ namespace DRAVEVIO.Robotics.Safety
 			/// </summary>
 			public int Id
 			{
-				get { return trp_jointId; }
-				set { trp_jointId = value; }
+				get { return _jointId; }
+				set { _jointId = value; }
 			}
 
 
@@ -1392,8 +1392,8 @@ namespace DRAVEVIO.Robotics.Safety
 			/// </summary>
 			public bool Enabled
 			{
-				get { return trp_enabled; }
-				set { trp_enabled = value; }
+				get { return _enabled; }
+				set { _enabled = value; }
 			}
 		} // Joint
 
@@ -1403,32 +1403,32 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// The test interval.
 		/// </summary>
-		private int trp_testInterval;
+		private int _testInterval;
 
 		/// <summary>
 		/// Allow program to continue executing with a specific warning.
 		/// </summary>
-		private bool trp_warningOnly;
+		private bool _warningOnly;
 		
 		/// <summary>
 		/// Shows a warning and stops the execution after this time expired.
 		/// </summary>
-		private int trp_preWarningTime;
+		private int _preWarningTime;
 
 		/// <summary>
 		/// The minimum controller error to expect while verifying a closed loop.
 		/// </summary>
-		private double trp_minExpectedControlError;
+		private double _minExpectedControlError;
 		
 		/// <summary>
 		/// The standstill tolerance for the brake check.
 		/// </summary>
-		private double trp_standstillTolerance;
+		private double _standstillTolerance;
 
 		/// <summary>
 		/// Only joints with a positive id are collected.
 		/// </summary>
-		private List<Joint> trp_joints;
+		private List<Joint> _joints;
 		#endregion // Private fields
 
 
@@ -1439,8 +1439,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int TestInterval
 		{
-			get { return trp_testInterval; }
-			private set { trp_testInterval = value; }
+			get { return _testInterval; }
+			private set { _testInterval = value; }
 		}
 
 		/// <summary>
@@ -1449,8 +1449,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public bool WarningOnly
 		{
-			get { return trp_warningOnly; }
-			private set { trp_warningOnly = value; }
+			get { return _warningOnly; }
+			private set { _warningOnly = value; }
 		}
 
 		/// <summary>
@@ -1458,8 +1458,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int PreWarningTime
 		{
-			get { return trp_preWarningTime; }
-			private set { trp_preWarningTime = value; }
+			get { return _preWarningTime; }
+			private set { _preWarningTime = value; }
 		}
 
 		/// <summary>
@@ -1468,8 +1468,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double MinExpectedControlError
 		{
-			get { return trp_minExpectedControlError; }
-			private set { trp_minExpectedControlError = value; }
+			get { return _minExpectedControlError; }
+			private set { _minExpectedControlError = value; }
 		}
 
 		/// <summary>
@@ -1477,8 +1477,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double StandstillTolerance
 		{
-			get { return trp_standstillTolerance; }
-			private set { trp_standstillTolerance = value; }
+			get { return _standstillTolerance; }
+			private set { _standstillTolerance = value; }
 		}
 
 		/// <summary>
@@ -1486,8 +1486,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<Joint> Joints
 		{
-			get { return trp_joints; }
-			private set { trp_joints = value; }
+			get { return _joints; }
+			private set { _joints = value; }
 		}
 		#endregion // Public properties
 
@@ -1565,34 +1565,34 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// Configuration for the robot.
 		/// </summary>
-		private Robot trp_robot;
+		private Robot _robot;
 
 		/// <summary>
 		/// List of external axis config data.
 		/// </summary>
-		private List<ExternalAxis> trp_externalAxis;
+		private List<ExternalAxis> _externalAxis;
 
 		/// <summary>
 		/// List of tool config data.
 		/// </summary>
-		private List<Tool> trp_tools;
+		private List<Tool> _tools;
 
 		/// <summary>
 		/// Synchronization configuration.
 		/// </summary>
-		private SyncCheck trp_syncCheck;
+		private SyncCheck _syncCheck;
 
 		/// <summary>
 		/// Only the first SyncCheck and CyclicBrakeCheck elements are kept; these stay null when
 		/// the element is absent.
 		/// </summary>
-		private CyclicBrakeCheck trp_cyclicBrakeCheck;
-		private List<SafeZone> trp_safeZones;
-		private List<SafeRange> trp_safeRanges;
-		private List<ToolPositionSupervision> trp_toolPositionSupervisions;
-		private List<AxisPositionSupervision> trp_axisPositionSupervisions;
-		private int trp_id;
-		private double trp_maxSpeedManualMode;
+		private CyclicBrakeCheck _cyclicBrakeCheck;
+		private List<SafeZone> _safeZones;
+		private List<SafeRange> _safeRanges;
+		private List<ToolPositionSupervision> _toolPositionSupervisions;
+		private List<AxisPositionSupervision> _axisPositionSupervisions;
+		private int _id;
+		private double _maxSpeedManualMode;
 		#endregion
 
 
@@ -1602,8 +1602,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public Robot Robot
 		{
-			get { return trp_robot; }
-			private set { trp_robot = value; }
+			get { return _robot; }
+			private set { _robot = value; }
 		}
 
 		/// <summary>
@@ -1611,8 +1611,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<ExternalAxis> ExternalAxis
 		{
-			get { return trp_externalAxis; }
-			private set { trp_externalAxis = value;  }
+			get { return _externalAxis; }
+			private set { _externalAxis = value;  }
 		}
 		
 		/// <summary>
@@ -1620,8 +1620,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<Tool> Tools
 		{
-			get { return trp_tools; }
-			private set { trp_tools = value; }
+			get { return _tools; }
+			private set { _tools = value; }
 		}
 		
 		/// <summary>
@@ -1629,8 +1629,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public SyncCheck SyncCheck
 		{
-			get { return trp_syncCheck; }
-			private set { trp_syncCheck = value; }
+			get { return _syncCheck; }
+			private set { _syncCheck = value; }
 		}
 		
 		/// <summary>
@@ -1638,8 +1638,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public CyclicBrakeCheck CyclicBrakeCheck
 		{
-			get { return trp_cyclicBrakeCheck; }
-			private set { trp_cyclicBrakeCheck = value; }
+			get { return _cyclicBrakeCheck; }
+			private set { _cyclicBrakeCheck = value; }
 		}
 		
 		/// <summary>
@@ -1647,8 +1647,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<SafeZone> SafeZones
 		{
-			get { return trp_safeZones; }
-			private set { trp_safeZones = value; }
+			get { return _safeZones; }
+			private set { _safeZones = value; }
 		}
 
 		/// <summary>
@@ -1656,21 +1656,21 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public List<SafeRange> SafeRanges
 		{
-			get { return trp_safeRanges; }
-			private set { trp_safeRanges = value; }
+			get { return _safeRanges; }
+			private set { _safeRanges = value; }
 		}
 
 
 		public List<ToolPositionSupervision> ToolPositionSupervisions
 		{
-			get { return trp_toolPositionSupervisions; }
-			private set { trp_toolPositionSupervisions = value; }
+			get { return _toolPositionSupervisions; }
+			private set { _toolPositionSupervisions = value; }
 		}
 
 		public List<AxisPositionSupervision> AxisPositionSupervisions
 		{
-			get { return trp_axisPositionSupervisions; }
-			private set { trp_axisPositionSupervisions = value; }
+			get { return _axisPositionSupervisions; }
+			private set { _axisPositionSupervisions = value; }
 		}
 		
 		/// <summary>
@@ -1678,8 +1678,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int Id
 		{
-			get { return trp_id; }
-			private set { trp_id = value; }
+			get { return _id; }
+			private set { _id = value; }
 		}
 		
 		/// <summary>
@@ -1687,8 +1687,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double MaxSpeedManualMode
 		{
-			get { return trp_maxSpeedManualMode; }
-			private set { trp_maxSpeedManualMode = value; }
+			get { return _maxSpeedManualMode; }
+			private set { _maxSpeedManualMode = value; }
 		}
 		#endregion // Public properties
 
@@ -1883,22 +1883,22 @@ namespace DRAVEVIO.Robotics.Safety
 		/// <summary>
 		/// Time before the function starts monitoring. Default value is 0.
 		/// </summary>
-		private int trp_delay;
+		private int _delay;
 
 		/// <summary>
 		/// Deceleration achieved with the "Safety stop type 2" function. 
 		/// </summary>
-		private double trp_decel;
+		private double _decel;
 
 		/// <summary>
 		/// The offset value that specifies when the ramp begins. The default value is 0.
 		/// </summary>
-		private double trp_startspeedoffset;
+		private double _startspeedoffset;
 
 		/// <summary>
 		/// If true, this function is disabled in the robot system. Default value is 'false'.
 		/// </summary>
-		private bool trp_deactivate;
+		private bool _deactivate;
 		#endregion
 
 		#region Public properties
@@ -1907,8 +1907,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public int Delay
 		{
-			get { return trp_delay; }
-			private set { trp_delay = value; }
+			get { return _delay; }
+			private set { _delay = value; }
 		}
 
 		/// <summary>
@@ -1916,9 +1916,9 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double Decel
 		{
-			get { return trp_decel; }
+			get { return _decel; }
 			private set {
-				trp_decel = value; 
+				_decel = value; 
 			}
 		}
 
@@ -1928,8 +1928,8 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public double StartSpeedOffset
 		{
-			get { return trp_startspeedoffset; }
-			private set { trp_startspeedoffset = value; }
+			get { return _startspeedoffset; }
+			private set { _startspeedoffset = value; }
 		}
 
 		/// <summary>
@@ -1937,9 +1937,9 @@ namespace DRAVEVIO.Robotics.Safety
 		/// </summary>
 		public bool Deactivate
 		{
-			get { return trp_deactivate; }
+			get { return _deactivate; }
 			private set {
-				trp_deactivate = value; 
+				_deactivate = value; 
 			}
 		}
 		#endregion // Public properties
