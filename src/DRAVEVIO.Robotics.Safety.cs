@@ -1023,22 +1023,22 @@ namespace DRAVEVIO.Robotics.Safety
 
 							case "ToolGeometry":
 								// geometry based tool element
-								IGeometry hit = null;
+								IGeometry geometry = null;
 								// A ToolGeometry whose type is not sphere, capsule or lozenge
 								// produces no object and is left out of Geometries.
 								GeometryType type = Geometry.GetGeometryType(subReader);
 								if (type == GeometryType.Sphere) {
-									hit = new GeometrySphere(subReader);
+									geometry = new GeometrySphere(subReader);
 								}
 								else if (type == GeometryType.Capsule) {
-									hit = new GeometryCapsule(subReader);
+									geometry = new GeometryCapsule(subReader);
 								}
 								else if (type == GeometryType.Lozenge) {
-									hit = new GeometryLozenge(subReader);
+									geometry = new GeometryLozenge(subReader);
 								}
 
-								if (hit != null) {
-									Geometries.Add(hit);
+								if (geometry != null) {
+									Geometries.Add(geometry);
 								}
 								break;
 
@@ -1770,9 +1770,9 @@ namespace DRAVEVIO.Robotics.Safety
 								break;
 
 							case "SafeRange":
-								SafeRange rZone = new SafeRange(subReader);
-								if (rZone != null) {
-									SafeRanges.Add(rZone);
+								SafeRange sRange = new SafeRange(subReader);
+								if (sRange != null) {
+									SafeRanges.Add(sRange);
 								}
 								break;
 

@@ -94,12 +94,12 @@ namespace DRAVEVIO.Robotics.Safety
 
                 // The comparison ignores case, so "track" and "FREE_ROT" both match. Any other
                 // value, including an empty one, maps to Unknown.
-                string temp = ReadAttributeValue(reader, "axisType");
-                if (temp.Equals("Track", StringComparison.InvariantCultureIgnoreCase))
+                string axisType = ReadAttributeValue(reader, "axisType");
+                if (axisType.Equals("Track", StringComparison.InvariantCultureIgnoreCase))
                 {
                     Type = AxisType.Track;
                 }
-                else if (temp.Equals("Free_Rot", StringComparison.InvariantCultureIgnoreCase))
+                else if (axisType.Equals("Free_Rot", StringComparison.InvariantCultureIgnoreCase))
                 {
                     Type = AxisType.FreeRot;
                 }
@@ -155,26 +155,26 @@ namespace DRAVEVIO.Robotics.Safety
         {
             using (Controller controller = new Controller())
             {
-                ConfigurationDomain.ConfigurationDatabase consDom = controller.Configuration;
+                ConfigurationDomain.ConfigurationDatabase configuration = controller.Configuration;
 
-                string moc = consDom.Read(new string[]{"MOC", "SINGLE", Name,"use_joint"});
-                string arm = consDom.Read(new string[] { "MOC", "JOINT", moc, "use_arm" });
+                string moc = configuration.Read(new string[]{"MOC", "SINGLE", Name,"use_joint"});
+                string arm = configuration.Read(new string[] { "MOC", "JOINT", moc, "use_arm" });
 
                 if (!String.IsNullOrEmpty(moc) && Joint != null)
                 {
-                    string positiveLimit = consDom.Read(new string[] { "MOC", "ARM", arm, "upper_joint_bound" });
-                    string negativeLimit = consDom.Read(new string[] { "MOC", "ARM", arm, "lower_joint_bound" });
+                    string positiveLimit = configuration.Read(new string[] { "MOC", "ARM", arm, "upper_joint_bound" });
+                    string negativeLimit = configuration.Read(new string[] { "MOC", "ARM", arm, "lower_joint_bound" });
 
                     if (!String.IsNullOrEmpty(positiveLimit) && !String.IsNullOrEmpty(negativeLimit))
                     {
                         // Parsed with the invariant culture, so a config value such as "3.14"
                         // never depends on the machine's decimal separator.
-                        double value1 = Convert.ToDouble(positiveLimit, CultureInfo.InvariantCulture);
-                        double value2 = Convert.ToDouble(negativeLimit, CultureInfo.InvariantCulture);
+                        double upperBound = Convert.ToDouble(positiveLimit, CultureInfo.InvariantCulture);
+                        double lowerBound = Convert.ToDouble(negativeLimit, CultureInfo.InvariantCulture);
 
-                        // The AxisLimit constructor takes the lower bound first, so value2 (the
-                        // lower bound) comes before value1 (the upper bound).
-                        AxisLimit jointAxis = new AxisLimit(Joint.JointId, value2, value1, false);
+                        // The AxisLimit constructor takes the lower bound first, so lowerBound comes
+                        // before upperBound.
+                        AxisLimit jointAxis = new AxisLimit(Joint.JointId, lowerBound, upperBound, false);
                         JointBoundaries = jointAxis;
                     }
                 }

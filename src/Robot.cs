@@ -155,12 +155,12 @@ namespace DRAVEVIO.Robotics.Safety
 
                 using (Controller controller = new Controller())
                 {
-                    ConfigurationDomain.ConfigurationDatabase consDom = controller.Configuration;
+                    ConfigurationDomain.ConfigurationDatabase configuration = controller.Configuration;
                     try
                     {
                         // A lookup failure is expected in some setups, so it is caught and leaves
                         // RobotDimension null. Callers must allow for that.
-                        RobotDimension = new RobotDimension(consDom.Read(new string[] { "MOC", "ROBOT", Name, "use_robot_type" }));
+                        RobotDimension = new RobotDimension(configuration.Read(new string[] { "MOC", "ROBOT", Name, "use_robot_type" }));
                     }
                     catch (Exception)
                     {
@@ -246,28 +246,27 @@ namespace DRAVEVIO.Robotics.Safety
             JointBoundaries = new List<AxisLimit>();
             using (Controller controller = new Controller())
             {
-                ConfigurationDomain.ConfigurationDatabase consDom = controller.Configuration;
+                ConfigurationDomain.ConfigurationDatabase configuration = controller.Configuration;
 
                 // A joint with no arm name or with a missing bound is skipped and leaves no entry,
                 // so the list can hold fewer than 6 items and its positions need not match joint
                 // numbers.
                 for (int i = 1; i <= 6; i++)
                 {
-                    string moc = consDom.Read(new string[] { "MOC", "ROBOT", Name, String.Format("use_joint_{0}", i - 1) });
+                    string moc = configuration.Read(new string[] { "MOC", "ROBOT", Name, String.Format("use_joint_{0}", i - 1) });
                     if (!String.IsNullOrEmpty(moc))
                     {
-                        string positiveLimit = consDom.Read(new string[] { "MOC", "ARM", moc, "upper_joint_bound" });
-                        string negativeLimit = consDom.Read(new string[] { "MOC", "ARM", moc, "lower_joint_bound" });
+                        string positiveLimit = configuration.Read(new string[] { "MOC", "ARM", moc, "upper_joint_bound" });
+                        string negativeLimit = configuration.Read(new string[] { "MOC", "ARM", moc, "lower_joint_bound" });
 
                         if (!String.IsNullOrEmpty(positiveLimit) && !String.IsNullOrEmpty(negativeLimit))
                         {
-                            double value1 = Convert.ToDouble(positiveLimit, CultureInfo.InvariantCulture);
-                            double value2 = Convert.ToDouble(negativeLimit, CultureInfo.InvariantCulture);
+                            double upperBound = Convert.ToDouble(positiveLimit, CultureInfo.InvariantCulture);
+                            double lowerBound = Convert.ToDouble(negativeLimit, CultureInfo.InvariantCulture);
 
-                            // i is the one-based joint id, and the lower bound (value2) comes
-                            // first. Example: bounds "2.9" and "-2.9" give AxisLimit(1, -2.9, 2.9,
-                            // false).
-                            AxisLimit jointAxis = new AxisLimit(i,value2, value1, false);
+                            // i is the one-based joint id, and the lower bound comes first.
+                            // Example: bounds "2.9" and "-2.9" give AxisLimit(1, -2.9, 2.9, false).
+                            AxisLimit jointAxis = new AxisLimit(i, lowerBound, upperBound, false);
                             JointBoundaries.Add(jointAxis);
                         }
                     }
