@@ -1311,8 +1311,8 @@ namespace DRAVEVIO.Robotics.Safety
 				SyncPositions = new List<SyncPosition>(9);
 
 				// <SyncCheck syncSignal="simsignal1" syncStatus="syndigout1">
-				SyncSignalName = ReadAttributeValue(reader, "syncSignal", null as string);
-				SyncStatusName = ReadAttributeValue(reader, "syncStatus", null as string);
+				SyncSignalName = ReadAttributeValue(reader, "syncSignal", null);
+				SyncStatusName = ReadAttributeValue(reader, "syncStatus", null);
 				
 				XmlReader subReader = reader.ReadSubtree();
 				while (subReader.Read()) {

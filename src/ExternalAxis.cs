@@ -174,8 +174,7 @@ namespace DRAVEVIO.Robotics.Safety
 
                         // The AxisLimit constructor takes the lower bound first, so lowerBound comes
                         // before upperBound.
-                        AxisLimit jointAxis = new AxisLimit(Joint.JointId, lowerBound, upperBound, false);
-                        JointBoundaries = jointAxis;
+                        JointBoundaries = new AxisLimit(Joint.JointId, lowerBound, upperBound, false);
                     }
                 }
             }

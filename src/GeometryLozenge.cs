@@ -63,8 +63,7 @@ namespace DRAVEVIO.Robotics.Safety
                 {
                     if (subReader.NodeType == XmlNodeType.Element)
                     {
-                        string nodeName = subReader.Name;
-                        switch (nodeName)
+                        switch (subReader.Name)
                         {
                             case "Pose":
                                 // Only the first Pose is kept. If there is none, Pose stays null,

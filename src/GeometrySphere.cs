@@ -35,8 +35,7 @@ namespace DRAVEVIO.Robotics.Safety
                 {
                     if (subReader.NodeType == XmlNodeType.Element)
                     {
-                        string nodeName = subReader.Name;
-                        switch (nodeName)
+                        switch (subReader.Name)
                         {
                             case "Center":
                                 _center = new Position(subReader);

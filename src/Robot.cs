@@ -266,8 +266,7 @@ namespace DRAVEVIO.Robotics.Safety
 
                             // i is the one-based joint id, and the lower bound comes first.
                             // Example: bounds "2.9" and "-2.9" give AxisLimit(1, -2.9, 2.9, false).
-                            AxisLimit jointAxis = new AxisLimit(i, lowerBound, upperBound, false);
-                            JointBoundaries.Add(jointAxis);
+                            JointBoundaries.Add(new AxisLimit(i, lowerBound, upperBound, false));
                         }
                     }
                 }
